@@ -1,0 +1,7 @@
+using UnityEngine;
+using UniSWF;
+
+/// <summary>
+/// Callback run when a form closes, receiving a text value.
+/// </summary>
+public delegate void HandleFormClosed(string s);
