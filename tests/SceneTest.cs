@@ -19,15 +19,16 @@ public abstract class SceneTest
         Program.Build();
     }
 
-    /// Runs the commands and gives what they printed.
+    /// Runs the commands and gives all printed since the last call, trimmed.
     protected string Run(params string[] commands)
     {
-        this.output.GetStringBuilder().Clear();
         foreach (string command in commands)
         {
             Program.Execute(command);
         }
-        return this.output.ToString();
+        string printed = this.output.ToString().Trim();
+        this.output.GetStringBuilder().Clear();
+        return printed;
     }
 
     protected static T Clip<T>(string name) where T : DisplayObject
