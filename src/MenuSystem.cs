@@ -64,11 +64,11 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
         menuSystem.mouseEnabled = true;
     }
     public Color GetRandomBgColor() {
-        // Random.value lies in 0..1 inclusive, so the index is 0..7, and 7 only when value is
-        // exactly 1.
-        float rand = UnityEngine.Random.value * 7;
+        // Random.value lies in 0..1 inclusive, so each index 0..7 is as likely; exactly 1 wraps round
+        // to 0.
+        float rand = UnityEngine.Random.value * 8;
         Color[] colorChoice = { Color.white, Color.red, Color.blue, Color.magenta, Color.gray, Color.green, Color.cyan, Color.yellow };
-        return colorChoice[(int)rand];
+        return colorChoice[(int)rand % 8];
     }
 
     public override void OnUpdate()

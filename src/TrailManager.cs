@@ -24,9 +24,9 @@ public class TrailManager : MonoBehaviour
         trail.transform.position = r.origin + (r.direction * 2);
     }
     public Color GetRandomColor(){
-        // The index is 0..7; the last colour appears only when Random.value is exactly 1.
-        float rand = UnityEngine.Random.value * 7;
+        // The index is 0..7, each as likely; a Random.value of exactly 1 wraps round to 0.
+        float rand = UnityEngine.Random.value * 8;
         Color[] colorChoice = { Color.white, Color.red, Color.blue, Color.magenta, Color.gray, Color.green, Color.cyan, Color.yellow };
-        return colorChoice[(int)rand];
+        return colorChoice[(int)rand % 8];
     }
 }
