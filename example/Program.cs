@@ -153,10 +153,12 @@ public static class Program
         foreach (GameObject gameObject in PlayerLoop.objects)
         {
             Transform transform = gameObject.transform;
+            Renderer renderer = gameObject.renderer;
+            UniForm form = gameObject.GetComponent<UniForm>();
             string line = "object " + gameObject.name + " position " + transform.position + " rotation " + transform.rotation.eulerAngles;
             line += transform.parent == null ? "" : " parent " + transform.parent.gameObject.name;
-            line += gameObject.renderer == null ? "" : " renderer " + (gameObject.renderer.enabled ? "on" : "off") + " _TintColor " + gameObject.renderer.material.GetColor("_TintColor");
-            line += gameObject.GetComponent<UniForm>() == null ? "" : " formState " + gameObject.GetComponent<UniForm>().formState;
+            line += renderer == null ? "" : " renderer " + (renderer.enabled ? "on" : "off") + " _TintColor " + renderer.material.GetColor("_TintColor");
+            line += form == null ? "" : " formState " + form.formState;
             Console.WriteLine(line);
         }
         foreach (var (texture, rect, color) in PlayerLoop.drawn)
