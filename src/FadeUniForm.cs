@@ -66,7 +66,7 @@ public class FadeUniForm : UniForm
         base.TransitionOut();
         // Stops any running fade first so two ValueTo tweens do not fight over the alpha.
         iTween.Stop(base.gameObject);
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "onupdate", "UpdateMCColor", "oncomplete", "OnEndTransitionOut", "to", 0, "from", 1, "easetype", iTween.EaseType.easeInOutCubic, "time", this.FadeOutTime, "delay", this.FadeOutDelayTime }));
+        iTween.ValueTo(base.gameObject, iTween.Hash("onupdate", "UpdateMCColor", "oncomplete", "OnEndTransitionOut", "to", 0, "from", 1, "easetype", iTween.EaseType.easeInOutCubic, "time", this.FadeOutTime, "delay", this.FadeOutDelayTime));
     }
 
     public override void OnEndTransitionOut()
@@ -84,7 +84,7 @@ public class FadeUniForm : UniForm
         Debug.Log("transitioning in: " + base.gameObject.name);
         // Alpha is set to 0 before the delay so the form is not visible during the 0.4 s wait.
         base.movieClip.alpha = 0f;
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "onupdate", "UpdateMCColor", "oncomplete", "OnEndTransitionIn", "to", 1, "from", 0, "easetype", iTween.EaseType.easeInOutCubic, "time", this.FadeInTime, "delay", this.FadeInDelayTime }));
+        iTween.ValueTo(base.gameObject, iTween.Hash("onupdate", "UpdateMCColor", "oncomplete", "OnEndTransitionIn", "to", 1, "from", 0, "easetype", iTween.EaseType.easeInOutCubic, "time", this.FadeInTime, "delay", this.FadeInDelayTime));
     }
 
     public override void GotoBackground(float amt)
@@ -92,7 +92,7 @@ public class FadeUniForm : UniForm
         base.formState = "hidden";
         iTween.Stop(base.gameObject);
         // Starts from the current alpha so a fade cut short by Stop continues smoothly.
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", base.movieClip.alpha, "to", amt, "onupdate", "UpdateMCAlpha", "time", this.FadeOutTime, "delay", this.FadeOutDelayTime }));
+        iTween.ValueTo(base.gameObject, iTween.Hash("from", base.movieClip.alpha, "to", amt, "onupdate", "UpdateMCAlpha", "time", this.FadeOutTime, "delay", this.FadeOutDelayTime));
     }
 
     public override void GotoForeground()
@@ -100,6 +100,6 @@ public class FadeUniForm : UniForm
         base.TransitionCameraToNode(this.Node);
         base.formState = "open";
         iTween.Stop(base.gameObject);
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", base.movieClip.alpha, "to", 1f, "onupdate", "UpdateMCAlpha", "time", this.FadeInTime, "delay", this.FadeInDelayTime }));
+        iTween.ValueTo(base.gameObject, iTween.Hash("from", base.movieClip.alpha, "to", 1f, "onupdate", "UpdateMCAlpha", "time", this.FadeInTime, "delay", this.FadeInDelayTime));
     }
 }

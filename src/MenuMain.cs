@@ -20,6 +20,6 @@ public class MenuMain : MovieClipOverlayCameraBehaviour
             pumpkin.ui.ScreenUtils.center(base.stage, this.mainMenu);
         }
         this.mainMenu.alpha = 0f;
-        Tweener.addTween(this.mainMenu, Tweener.Hash(new object[] { "alpha", 1f, "time", 1f, "delay", 0f }));
+        Tweener.addTween(this.mainMenu, Tweener.Hash("alpha", 1f, "time", 1f, "delay", 0f));
     }
 }

@@ -31,7 +31,7 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
         this.bg_color = menuSystem.getChildByName<MovieClip>("bg_color");
         // Starts invisible; showMenuIn fades it to 1 over one second.
         menuSystem.alpha = 0f;
-        this.logo.addEventListener(pumpkin.events.MouseEvent.CLICK, new pumpkin.events.EventDispatcher.EventCallback(this.loadMenu));
+        this.logo.addEventListener(pumpkin.events.MouseEvent.CLICK, this.loadMenu);
         base.StartCoroutine(this.showMenuIn());
     }
 
@@ -51,7 +51,7 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
     {
         // Input is turned off first so the logo cannot be clicked again during the fade-out.
         menuSystem.mouseEnabled = false;
-        Tweener.addTween(menuSystem, Tweener.Hash(new object[] { "alpha", 0f, "time", 0.500f, "delay", 0f }));
+        Tweener.addTween(menuSystem, Tweener.Hash("alpha", 0f, "time", 0.500f, "delay", 0f));
         yield return new WaitForSeconds(0.500f);
         // Requires a MenuMain component on the same game object.
         base.GetComponent<MenuMain>().showMenu();
@@ -59,7 +59,7 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
 
     private System.Collections.IEnumerator showMenuIn()
     {
-        Tweener.addTween(menuSystem, Tweener.Hash(new object[] { "alpha", 1f, "time", 1f, "delay", 0f }));
+        Tweener.addTween(menuSystem, Tweener.Hash("alpha", 1f, "time", 1f, "delay", 0f));
         yield return new WaitForSeconds(1);
         menuSystem.mouseEnabled = true;
     }

@@ -13,7 +13,7 @@ public class TransitionManager : MonoBehaviour
     public static TransitionManager Instance { get; private set; }
     private void Start()
     {
-        iTween.ValueTo(base.gameObject, iTween.Hash(new object[] { "from", this.blackAlpha, "to", 0, "onupdate", "blackAlphaUpdate", "time", 1.700000f, "easetype", iTween.EaseType.easeInOutCubic, "delay", 0.2f }));
+        iTween.ValueTo(base.gameObject, iTween.Hash("from", this.blackAlpha, "to", 0, "onupdate", "blackAlphaUpdate", "time", 1.700000f, "easetype", iTween.EaseType.easeInOutCubic, "delay", 0.2f));
     }
 
     private void blackAlphaUpdate(float val)

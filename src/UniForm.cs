@@ -31,8 +31,8 @@ public class UniForm : InteractiveMovieClipBehaviour
     protected virtual void TransitionCameraToNode(int i)
     {
         GameObject node = GameObject.Find("Node" + i);
-        iTween.MoveTo(Camera.main.gameObject, iTween.Hash(new object[] { "position", node.transform.position, "time", 1.500000f, "easetype", iTween.EaseType.easeInOutCubic }));
-        iTween.RotateTo(Camera.main.gameObject, iTween.Hash(new object[] { "rotation", node.transform.rotation.eulerAngles, "time", 1, "easetype", iTween.EaseType.easeInOutSine }));
+        iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", node.transform.position, "time", 1.500000f, "easetype", iTween.EaseType.easeInOutCubic));
+        iTween.RotateTo(Camera.main.gameObject, iTween.Hash("rotation", node.transform.rotation.eulerAngles, "time", 1, "easetype", iTween.EaseType.easeInOutSine));
         // The form is parented to the node and its rotation reset so it faces the way the node
         // does.
         base.transform.parent = node.transform;
@@ -109,10 +109,10 @@ public class UniForm : InteractiveMovieClipBehaviour
     /// </summary>
     protected void SetupHoverButton(MovieClip button)
     {
-        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_ENTER, new pumpkin.events.EventDispatcher.EventCallback(this.onButtonOver));
-        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_DOWN, new pumpkin.events.EventDispatcher.EventCallback(this.onButtonOver));
-        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_UP, new pumpkin.events.EventDispatcher.EventCallback(this.onButtonOut));
-        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_LEAVE, new pumpkin.events.EventDispatcher.EventCallback(this.onButtonOut));
+        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_ENTER, this.onButtonOver);
+        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_DOWN, this.onButtonOver);
+        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_UP, this.onButtonOut);
+        button.addEventListener(pumpkin.events.MouseEvent.MOUSE_LEAVE, this.onButtonOut);
         button.gotoAndStop(1);
     }
 
