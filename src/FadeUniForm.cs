@@ -9,10 +9,6 @@ using UnityEngine;
 public class FadeUniForm : UniForm
 {
     // Methods
-    public FadeUniForm()
-    {
-    }
-
     protected void UpdateMCColor(float val)
     {
         base.movieClip.alpha = val;
@@ -31,7 +27,7 @@ public class FadeUniForm : UniForm
     {
         get
         {
-            return 0.300f;
+            return 0.3f;
         }
     }
 
@@ -39,7 +35,7 @@ public class FadeUniForm : UniForm
     {
         get
         {
-            return 0.300f;
+            return 0.3f;
         }
     }
 
@@ -57,7 +53,7 @@ public class FadeUniForm : UniForm
         {
             // The fade-in waits 0.4 s, longer than the 0.3 s fade-out, so an outgoing form can
             // finish before the new one appears.
-            return 0.400f;
+            return 0.4f;
 
         }
     }

@@ -25,7 +25,7 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
         base.stage.addChild(menuSystem);
         pumpkin.ui.ScreenUtils.center(base.stage, menuSystem);
         // Scales to an 800-unit-tall design, e.g. 1600 px tall gives scale 2.
-        float scale = ((float)Screen.height) / 800f;
+        float scale = Screen.height / 800f;
         menuSystem.scaleX = menuSystem.scaleY = scale;
         this.logo = menuSystem.getChildByName<MovieClip>("logo");
         this.bg_color = menuSystem.getChildByName<MovieClip>("bg_color");
@@ -51,8 +51,8 @@ public class MenuSystem : MovieClipOverlayCameraBehaviour
     {
         // Input is turned off first so the logo cannot be clicked again during the fade-out.
         menuSystem.mouseEnabled = false;
-        Tweener.addTween(menuSystem, Tweener.Hash("alpha", 0f, "time", 0.500f, "delay", 0f));
-        yield return new WaitForSeconds(0.500f);
+        Tweener.addTween(menuSystem, Tweener.Hash("alpha", 0f, "time", 0.5f, "delay", 0f));
+        yield return new WaitForSeconds(0.5f);
         // Requires a MenuMain component on the same game object.
         base.GetComponent<MenuMain>().showMenu();
     }

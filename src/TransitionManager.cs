@@ -13,7 +13,7 @@ public class TransitionManager : MonoBehaviour
     public static TransitionManager Instance { get; private set; }
     private void Start()
     {
-        iTween.ValueTo(base.gameObject, iTween.Hash("from", this.blackAlpha, "to", 0, "onupdate", "blackAlphaUpdate", "time", 1.700000f, "easetype", iTween.EaseType.easeInOutCubic, "delay", 0.2f));
+        iTween.ValueTo(base.gameObject, iTween.Hash("from", this.blackAlpha, "to", 0, "onupdate", "blackAlphaUpdate", "time", 1.7f, "easetype", iTween.EaseType.easeInOutCubic, "delay", 0.2f));
     }
 
     private void blackAlphaUpdate(float val)
@@ -35,6 +35,6 @@ public class TransitionManager : MonoBehaviour
         Color white = Color.white;
         white.a = this.blackAlpha;
         GUI.color = white;
-        GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.blackTexture);
+        GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.blackTexture);
     }
 }

@@ -31,7 +31,7 @@ public class UniForm : InteractiveMovieClipBehaviour
     protected virtual void TransitionCameraToNode(int i)
     {
         GameObject node = GameObject.Find("Node" + i);
-        iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", node.transform.position, "time", 1.500000f, "easetype", iTween.EaseType.easeInOutCubic));
+        iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", node.transform.position, "time", 1.5f, "easetype", iTween.EaseType.easeInOutCubic));
         iTween.RotateTo(Camera.main.gameObject, iTween.Hash("rotation", node.transform.rotation.eulerAngles, "time", 1, "easetype", iTween.EaseType.easeInOutSine));
         // The form is parented to the node and its rotation reset so it faces the way the node
         // does.
