@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniSWF;
 
 /// <summary>
 /// Callback run when a form closes, receiving a text value.

@@ -1,4 +1,4 @@
-// Stand-in for the uniSWF Flash-movie plug-in (pumpkin.*, UniSWF): not uniSWF and no renderer, a
+// Stand-in for the uniSWF Flash-movie plug-in (pumpkin.*): not uniSWF and no renderer, a
 // display list of named clips built from the plain-text placeholder of each swf (menu.swf.txt),
 // their events, and a Tweener that really tweens, only with the members that the scripts call.
 using System;
@@ -11,7 +11,6 @@ using pumpkin.tweener;
 using UnityEngine;
 
 namespace pumpkin.swf { }
-namespace UniSWF { }
 
 namespace pumpkin.events
 {
